@@ -33,7 +33,7 @@ public class Program {
         thrower = new GameObject().AddComponent<Flamethrower>();
         thrower.transform.position = new Vector3(0, -3);
         thrower.skeleton = thrower.gameObject.AddComponent<SkeletonRenderer>();
-        thrower.skeleton.bones["hotspot"] = new Spine.Bone { worldX = 2, worldY = 4, rotation = Mathf.PI / 2 };
+        thrower.skeleton.bones["hotspot"] = new Spine.Bone { worldX = 2, worldY = 4, rotation = 90 };
         Animator anim = thrower.gameObject.AddComponent<Animator>();
         anim.state = "idle";
         anim.transitions[("idle", "change")] = "main";

@@ -32,7 +32,7 @@ public class Flamethrower : MonoBehaviour {
                 GameObject fire = Instantiate(flame);
                 fire.transform.position = transform.TransformPoint(new Vector3(hotspot.worldX * 0.5f, hotspot.worldY * 0.5f));
                 Rigidbody2D rb = fire.GetComponent<Rigidbody2D>();
-                float dir = this.transform.rotation.eulerAngles.z * Mathf.Deg2Rad + hotspot.rotation;
+                float dir = this.transform.rotation.eulerAngles.z * Mathf.Deg2Rad + hotspot.rotation * Mathf.Deg2Rad;
                 // Multiplying by localScale lets a negative scale flip the flame's direction.
                 // Jitter adds a random offset of up to its value.
                 rb.velocity = new Vector2(Mathf.Cos(dir) * strength * transform.localScale.x, Mathf.Sin(dir) * strength * transform.localScale.y) + Random.insideUnitCircle * jitter;

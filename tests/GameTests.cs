@@ -64,7 +64,9 @@ public class GameTests {
         Frames(7);
         Flame flame = Scene.objects.Select(o => o.GetComponent<Flame>()).Single(f => f);
         Assert.Equal(new Vector3(1, -1), flame.transform.position);
-        Assert.InRange(flame.GetComponent<Rigidbody2D>().velocity.y, 4.5f, 5.5f);
+        Vector2 velocity = flame.GetComponent<Rigidbody2D>().velocity;
+        Assert.InRange(velocity.x, -0.5f, 0.5f);
+        Assert.InRange(velocity.y, 4.5f, 5.5f);
         Assert.True(sound.isPlaying);
         anim.state = "idle";
         Frames(1);
