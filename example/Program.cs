@@ -1,4 +1,4 @@
-// The start: builds the editor's scene, plays it as players would and prints what each job did.
+// The start: builds the editor's scene, plays it as players would and prints what each script did.
 using System;
 using System.Linq;
 using InControl;
@@ -72,27 +72,27 @@ public class Program {
     public static void Main() {
         Build();
         Frames(90);
-        Console.WriteLine($"9 title, nobody in play: scale {title.transform.localScale}");
-        Console.WriteLine($"7 DeathScream gone after its clip: {!scream}");
-        Console.WriteLine($"8 DestroyEmitter gone after its particles: {!emitter}");
+        Console.WriteLine($"title, nobody in play: scale {title.transform.localScale}");
+        Console.WriteLine($"DeathScream gone after its clip: {!scream}");
+        Console.WriteLine($"DestroyEmitter gone after its particles: {!emitter}");
         InputDevice pad = new InputDevice();
         Press(pad);
         Press(new InputDevice());
         Frames(60);
         GameObject first = manager.players[0];
-        Console.WriteLine($"3 camera at {Camera.main.transform.position}, size {Camera.main.orthographicSize:0.00}");
+        Console.WriteLine($"camera at {Camera.main.transform.position}, size {Camera.main.orthographicSize:0.00}");
         hazard.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = first });
         manager.Score();
         Frames(1);
-        Console.WriteLine($"6 hazard: 1P active {first.activeSelf}, prompt {manager.prompts[0].activeSelf}");
-        Console.WriteLine($"2 scores {string.Join(" ", manager.scoresText.Select(t => t.text))}, in play {manager.CountPlayers()}");
+        Console.WriteLine($"hazard: 1P active {first.activeSelf}, prompt {manager.prompts[0].activeSelf}");
+        Console.WriteLine($"scores {string.Join(" ", manager.scoresText.Select(t => t.text))}, in play {manager.CountPlayers()}");
         Press(pad);
-        Console.WriteLine($"1 join, respawn: 1P {first.activeSelf} at {first.transform.position}");
-        Console.WriteLine($"9 title, in play: scale {title.transform.localScale}");
+        Console.WriteLine($"join, respawn: 1P {first.activeSelf} at {first.transform.position}");
+        Console.WriteLine($"title, in play: scale {title.transform.localScale}");
         thrower.gameObject.SendMessage("OnTriggerEnter2D", first.GetComponent<Collider2D>());
         Frames(30);
         Flame flame = Scene.objects.Select(o => o.GetComponent<Flame>()).First(f => f);
-        Console.WriteLine($"4 flamethrower: sound {thrower.GetComponent<AudioSource>().isPlaying}, flame at {flame.transform.position}");
-        Console.WriteLine($"5 flame: scale {flame.transform.localScale.x:0.00}, green {flame.GetComponent<SpriteRenderer>().color.g:0.00}");
+        Console.WriteLine($"flamethrower: sound {thrower.GetComponent<AudioSource>().isPlaying}, flame at {flame.transform.position}");
+        Console.WriteLine($"flame: scale {flame.transform.localScale.x:0.00}, green {flame.GetComponent<SpriteRenderer>().color.g:0.00}");
     }
 }
